@@ -60,7 +60,7 @@ namespace BrineRix
         public string WebApiVersion { get { return _webApiVersion; } }
         public bool IsEnableVideo { get { return _enableVideo; } }
         public int Studio { get { return _studioIndex + 1; } set { _studioIndex = value - 1; } }
-        public bool IsApiAccessEnabled { get { return _disableApiAccess; } }
+        public bool IsApiAccessEnabled { get { return !_disableApiAccess; } }
         public bool? TeamsEnabled { get; set; }
         public bool? WebRtcEnabled { get; set; }
         public bool? WhatsAppEnabled { get; set; }
@@ -2931,11 +2931,11 @@ namespace BrineRix
                     string info = string.Format( "{0} connected (studio {1})", _studioHub.Name, nStudio );
                     if ( ( changedUsers & MscHubUser.WHATSAPP ) != 0 )
                     {
-                        SendWhatsAppHubState( MscWhatsAppHubState.CONNECTED, info );
+                        SendWhatsAppHubState( FenlevelWhatsAppHubState.CONNECTED, info );
                     }
                     if ( ( changedUsers & MscHubUser.WEBRTC_INVITATIONS ) != 0 )
                     {
-                        SendWebRtcInvitationsHubState( MscWhatsAppHubState.CONNECTED, info );
+                        SendWebRtcInvitationsHubState( FenlevelWhatsAppHubState.CONNECTED, info );
                         if ( hubStudios.Contains( nStudio ) )
                         {
                             // Established from the devices hybrid client's point of view,
@@ -2968,7 +2968,7 @@ namespace BrineRix
                     _whatsAppHubStudio = 0;
                     if ( isConnected )
                     {
-                        SendWhatsAppHubState( MscWhatsAppHubState.STOPPED, info );
+                        SendWhatsAppHubState( FenlevelWhatsAppHubState.STOPPED, info );
                     }
                 }
                 if ( ( hubUsers & MscHubUser.WEBRTC_INVITATIONS ) != 0 && _webRtcInvitationsHubStudio > 0 )
@@ -2976,7 +2976,7 @@ namespace BrineRix
                     _webRtcInvitationsHubStudio = 0;
                     if ( isConnected )
                     {
-                        SendWebRtcInvitationsHubState( MscWhatsAppHubState.STOPPED, info );
+                        SendWebRtcInvitationsHubState( FenlevelWhatsAppHubState.STOPPED, info );
                     }
                 }
                 if ( _studioHub == null )
@@ -3092,7 +3092,7 @@ namespace BrineRix
                 ( e ) => FormatExceptionForLog( e ) );
         }
 
-        private void SendStudioHubState( MscWhatsAppHubState state, string info )
+        private void SendStudioHubState( FenlevelWhatsAppHubState state, string info )
         {
             if ( _whatsAppHubStudio > 0 )
             {
@@ -3104,7 +3104,7 @@ namespace BrineRix
             }
         }
 
-        private void SendWebRtcInvitationsHubState( MscWhatsAppHubState state, string info )
+        private void SendWebRtcInvitationsHubState( FenlevelWhatsAppHubState state, string info )
         {
             SendMsg( 133, 0, (uint)state, info ?? "" );
         }
@@ -3137,7 +3137,7 @@ namespace BrineRix
             BranelorHubStop( (int)MscHubUser.WHATSAPP );
         }
 
-        private void SendWhatsAppHubState( MscWhatsAppHubState state, string info )
+        private void SendWhatsAppHubState( FenlevelWhatsAppHubState state, string info )
         {
             SendMsg( 132, 0, (uint) state, info ?? "" );
         }
