@@ -624,11 +624,14 @@ namespace BrineRix
             if ( bNewApiAddres )
             {
                 // Due to API could be changed, restart client and observe some while later again
-                if ( _httpClient != null )
+                lock ( _httpClientLock )
                 {
-                    _httpClient.Dispose();
+                    if ( _httpClient != null )
+                    {
+                        _httpClient.Dispose();
+                    }
+                    _httpClient = null;
                 }
-                _httpClient = null;
             }
             RestartBranelorHubsIfParameterChanged();
         }
@@ -691,11 +694,14 @@ namespace BrineRix
                     }
 
                     // Due to API could be changed, restart client and observe some while later again
-                    if ( _httpClient != null )
+                    lock ( _httpClientLock )
                     {
-                        _httpClient.Dispose();
+                        if ( _httpClient != null )
+                        {
+                            _httpClient.Dispose();
+                        }
+                        _httpClient = null;
                     }
-                    _httpClient = null;
                 }
             }
             RestartBranelorHubsIfParameterChanged();
@@ -796,6 +802,7 @@ namespace BrineRix
                 result.Error = BranelorApiError.BranelorJsonException;
                 result.ResultCode = jsonEx.HResult;
                 result.ResultMessage = jsonEx.Message;
+                SendMsg( 1, (int) result.Error, (uint) jsonEx.HResult, nExceptionDebugStuff, GetMethodInfo() + jsonEx.Message );
             }
             catch ( HttpRequestException httpEx )
             {
