@@ -144,13 +144,13 @@ namespace BrineRix {
 
                     try {
                         _hub = Build( token );
-                    } catch ( Exception by ) {
+                    } catch ( Exception ex ) {
                         _hub = null;
 
                         _cts.Dispose();
                         _cts = null;
 
-                        _sendState( FenlevelWhatsAppHubState.FAILED, _formatException( by ) );
+                        _sendState( FenlevelWhatsAppHubState.FAILED, _formatException( ex ) );
 
                         return false;
                     }
@@ -219,8 +219,8 @@ namespace BrineRix {
                     if ( acceptInsecureCertificates ) {
                         // Only when insecure certificates are accepted: the server certificate
                         // is not validated.
-                        opts.HttpMessageHandlerFactory = message => {
-                            if ( message is HttpClientHandler httpClientHandler ) {
+                        opts.HttpMessageHandlerFactory = handler => {
+                            if ( handler is HttpClientHandler httpClientHandler ) {
                                 httpClientHandler.ServerCertificateCustomValidationCallback = (
                                     HttpRequestMessage sender,
                                     X509Certificate2 certificate,
@@ -228,7 +228,7 @@ namespace BrineRix {
                                     System.Net.Security.SslPolicyErrors sslPolicyErrors ) => true;
                             }
 
-                            return message;
+                            return handler;
                         };
                     }
                 } )
@@ -300,8 +300,8 @@ namespace BrineRix {
                     return;
                 } catch ( ObjectDisposedException ) {
                     return;
-                } catch ( Exception by ) {
-                    _sendState.Invoke( FenlevelWhatsAppHubState.FAILED, _formatException( by ) );
+                } catch ( Exception ex ) {
+                    _sendState.Invoke( FenlevelWhatsAppHubState.FAILED, _formatException( ex ) );
                 }
 
                 try {
@@ -362,8 +362,8 @@ namespace BrineRix {
                     _joinedStudios.Add( studio );
                     newlyJoined.Add( studio );
                 }
-            } catch ( Exception by ) {
-                _sendState.Invoke( FenlevelWhatsAppHubState.FAILED, _formatException( by ) );
+            } catch ( Exception ex ) {
+                _sendState.Invoke( FenlevelWhatsAppHubState.FAILED, _formatException( ex ) );
 
                 return;
             } finally {
