@@ -465,12 +465,12 @@ namespace BrineRix
             }
 
             // Check if changed since last test
-            bool bState = !bIsBranelorApiAvailable;
-            if ( isForceApiStateMsg || _disableApiAccess != bState )
+            bool bDisableApiAccess = !bIsBranelorApiAvailable;
+            if ( isForceApiStateMsg || _disableApiAccess != bDisableApiAccess )
             {
                 isForceApiStateMsg = true;
                 // Remember the current state
-                _disableApiAccess = bState;
+                _disableApiAccess = bDisableApiAccess;
                 if ( bIsBranelorApiAvailable )
                 {
                     // Check if version change
@@ -501,7 +501,7 @@ namespace BrineRix
                                       bIsBranelorApiAvailable ? "BRANELOR Api enabled" : "BRANELOR Api disabled" );
                 }
             }
-            _disableApiAccess = bState;
+            _disableApiAccess = bDisableApiAccess;
 
             // Create a periodically check if web server available
             if ( !string.IsNullOrWhiteSpace( branelorApiAddress ) && _disableApiAccess )
@@ -578,8 +578,8 @@ namespace BrineRix
             }
             else if ( encVersion == EncryptionVersion.VERSION_1 )
             {
-                GarvidexTools.AesCryptoBox s = new GarvidexTools.AesCryptoBox(_encryptionKey);
-                strResult = s.CryptString( str );
+                AesCryptoBox cryptoBox = new AesCryptoBox(_encryptionKey);
+                strResult = cryptoBox.CryptString( str );
             }
             return strResult;
         }
@@ -594,7 +594,7 @@ namespace BrineRix
             }
             else if ( encVersion == EncryptionVersion.VERSION_1 )
             {
-                GarvidexTools.AesCryptoBox s = new GarvidexTools.AesCryptoBox( _encryptionKey );
+                AesCryptoBox cryptoBox = new AesCryptoBox( _encryptionKey );
                 if ( str != null && str.Length > 0 )
                 {
                     if ( str[0] == '"' )
@@ -602,7 +602,7 @@ namespace BrineRix
                         str = str.Substring( 1, str.Length - 2 );
                     }
                 }
-                strResult = s.DecryptString( str ?? "" ) ?? "";
+                strResult = cryptoBox.DecryptString( str ?? "" ) ?? "";
             }
             return strResult;
         }
@@ -615,13 +615,13 @@ namespace BrineRix
         /// <param name="acceptInsecureCertificates">true if insecure certificates shall be accepted</param>
         public void SetParameter( string branelorApiAddress, string deviceName, bool acceptInsecureCertificates )
         {
-            bool bNewApiAddres = ( !string.IsNullOrEmpty( branelorApiAddress ) && !_sBranelorApiAddress.Equals( branelorApiAddress ) );
+            bool bNewApiAddress = ( !string.IsNullOrEmpty( branelorApiAddress ) && !_sBranelorApiAddress.Equals( branelorApiAddress ) );
             _deviceName = deviceName;
             _sBranelorApiAddress = branelorApiAddress;
             _acceptInsecureCertificates = acceptInsecureCertificates;
             _studioIndex = -1;
             _enableVideo = false;
-            if ( bNewApiAddres )
+            if ( bNewApiAddress )
             {
                 // Due to API could be changed, restart client and observe some while later again
                 lock ( _httpClientLock )
@@ -1122,7 +1122,7 @@ namespace BrineRix
         /// </summary>
         protected bool ParseMscApiExceptionResponse( string apiResponse, out int code, out string message )
         {
-            string apiResponseEx = apiResponse.ToLower();
+            string apiResponseLower = apiResponse.ToLower();
             const string sectionStartTag = "code";
             const string sectionStopTag = ",";
             var bCodeFound = false;
@@ -1130,16 +1130,16 @@ namespace BrineRix
             code = 0;
             message = "";
 
-            int startOfInfoIndex = apiResponseEx.IndexOf( sectionStartTag );
+            int startOfInfoIndex = apiResponseLower.IndexOf( sectionStartTag );
             if ( startOfInfoIndex > 0 )
             {
-                int colonIndex = apiResponseEx.IndexOf( ':', startOfInfoIndex );
+                int colonIndex = apiResponseLower.IndexOf( ':', startOfInfoIndex );
                 if ( colonIndex > startOfInfoIndex )
                 {
-                    int endOfInfoIndex = apiResponseEx.IndexOf( sectionStopTag[0], colonIndex );
+                    int endOfInfoIndex = apiResponseLower.IndexOf( sectionStopTag[0], colonIndex );
                     if ( endOfInfoIndex > colonIndex )
                     {
-                        if ( !int.TryParse( apiResponseEx.Substring( colonIndex + 1, endOfInfoIndex - colonIndex - 1 ), out code ) )
+                        if ( !int.TryParse( apiResponseLower.Substring( colonIndex + 1, endOfInfoIndex - colonIndex - 1 ), out code ) )
                         {
                             code = 0;
                         }
@@ -1153,16 +1153,16 @@ namespace BrineRix
 
             // Extracting message from exception. Case insensitive
             var messageToken = "\"message\"";
-            int messageStartIndex = apiResponseEx.IndexOf( messageToken );
+            int messageStartIndex = apiResponseLower.IndexOf( messageToken );
             if ( messageStartIndex > 0 )
             {
-                int qoutStartIndex = apiResponseEx.IndexOf( '"', messageStartIndex + messageToken.Length );
-                if ( qoutStartIndex > messageStartIndex )
+                int quoteStartIndex = apiResponseLower.IndexOf( '"', messageStartIndex + messageToken.Length );
+                if ( quoteStartIndex > messageStartIndex )
                 {
-                    int qoutStopIndex = apiResponseEx.IndexOf( '"', qoutStartIndex + 1 );
-                    if ( qoutStopIndex > qoutStartIndex )
+                    int quoteStopIndex = apiResponseLower.IndexOf( '"', quoteStartIndex + 1 );
+                    if ( quoteStopIndex > quoteStartIndex )
                     {
-                        message = apiResponse.Substring( qoutStartIndex + 1, qoutStopIndex - qoutStartIndex - 1 );
+                        message = apiResponse.Substring( quoteStartIndex + 1, quoteStopIndex - quoteStartIndex - 1 );
                         bMessageFound = true;
                     }
                 }
@@ -1607,7 +1607,7 @@ namespace BrineRix
         /// <returns>Result on success or negative error code</returns>
         public async Task<BranelorStringSearchResult> JsonUserSearchAsync( int accountIndex, int studioIndex, int searchMode, string search, string externOrg )
         {
-            var useAppAuth = 100;
+            var maxRecords = 100;
             BranelorStringSearchResult result = new BranelorStringSearchResult();
             if ( string.IsNullOrWhiteSpace( _sBranelorApiAddress ) )
             {
@@ -1646,7 +1646,7 @@ namespace BrineRix
             try
             {
                 BrineRix.Branelor.BranelorClient wc = new BrineRix.Branelor.BranelorClient( _sBranelorApiAddress, _httpClient );
-                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiTeamsUsersearchAsync( _deviceName, nAccount, nStudio, (int)_encoder, searchMode, search, externOrg, useAppAuth );
+                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiTeamsUsersearchAsync( _deviceName, nAccount, nStudio, (int)_encoder, searchMode, search, externOrg, maxRecords );
                 result.Error = BranelorApiError.Success;
                 result.ResultCode = 0;
                 result.ResultMessage = DecryptResult( _encoder, res.Result );
@@ -1823,7 +1823,7 @@ namespace BrineRix
         /// <returns>Result on success or negative error code</returns>
         public async Task<BranelorStringSearchResult> JsonMeetingsSearchAsync( int accountIndex, int studioIndex, int dateFilter )
         {
-            var useAppAuth = 100;
+            var maxRecords = 100;
             string nextLinkUri = "";
             BranelorStringSearchResult result = new BranelorStringSearchResult();
             if ( string.IsNullOrWhiteSpace( _sBranelorApiAddress ) )
@@ -1859,7 +1859,7 @@ namespace BrineRix
             try
             {
                 BrineRix.Branelor.BranelorClient wc = new BrineRix.Branelor.BranelorClient( _sBranelorApiAddress, _httpClient );
-                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiTeamsMeetingsAsync( _deviceName, nAccount, nStudio, (int)_encoder, dateFilter, nextLinkUri, useAppAuth );
+                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiTeamsMeetingsAsync( _deviceName, nAccount, nStudio, (int)_encoder, dateFilter, nextLinkUri, maxRecords );
                 result.Error = BranelorApiError.Success;
                 result.ResultCode = 0;
                 result.ResultMessage = DecryptResult( _encoder, res.Result );
