@@ -468,7 +468,6 @@ namespace BrineRix
             bool bDisableApiAccess = !bIsBranelorApiAvailable;
             if ( isForceApiStateMsg || _disableApiAccess != bDisableApiAccess )
             {
-                isForceApiStateMsg = true;
                 // Remember the current state
                 _disableApiAccess = bDisableApiAccess;
                 if ( bIsBranelorApiAvailable )
@@ -664,10 +663,6 @@ namespace BrineRix
             {
                 // Value of '0' disables the video
                 enableVideo = ( intResult != 0 );
-            }
-            if ( nCount > 4 )
-            {
-                _ = int.TryParse( Parameters[4], out _ );
             }
             _studioIndex = studioIndex;
             if ( nType == 4 )
@@ -2059,7 +2054,7 @@ namespace BrineRix
             try
             {
                 BrineRix.Branelor.BranelorClient wc = new BrineRix.Branelor.BranelorClient( _sBranelorApiAddress, _httpClient );
-                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiTeamsMeetingsJoinAsync( _deviceName, nAccount, nStudio, (int)_encoder, meetingId );
+                await wc.ApiTeamsMeetingsJoinAsync( _deviceName, nAccount, nStudio, (int)_encoder, meetingId );
                 result.Error = BranelorApiError.Success;
                 result.ResultCode = 1;
             }
@@ -2158,7 +2153,7 @@ namespace BrineRix
             try
             {
                 BrineRix.Branelor.BranelorClient wc = new BrineRix.Branelor.BranelorClient( _sBranelorApiAddress, _httpClient );
-                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiSetndioutputAsync( _deviceName, nAccount, nStudio, (int)_encoder );
+                await wc.ApiSetndioutputAsync( _deviceName, nAccount, nStudio, (int)_encoder );
                 result.Error = BranelorApiError.Success;
                 result.ResultCode = 1;
             }
@@ -2346,7 +2341,7 @@ namespace BrineRix
             try
             {
                 BrineRix.Branelor.BranelorClient wc = new BrineRix.Branelor.BranelorClient( _sBranelorApiAddress, _httpClient );
-                BrineRix.Branelor.BranelorResponse<string> res = await wc.ApiSetndioutputchannelAsync( _deviceName, nAccount, nStudio, ndiChannelIndex, (int)_encoder );
+                await wc.ApiSetndioutputchannelAsync( _deviceName, nAccount, nStudio, ndiChannelIndex, (int)_encoder );
                 result.Error = BranelorApiError.Success;
                 result.ResultCode = 1;
             }
@@ -3008,12 +3003,11 @@ namespace BrineRix
         {
             lock ( _branelorHubsLock )
             {
-                BranelorHubConnection studioHub = _studioHub;
-                if ( studioHub == null )
+                if ( _studioHub == null )
                 {
                     return;
                 }
-                studioHub.Stop( notify );
+                _studioHub.Stop( notify );
             }
         }
 
