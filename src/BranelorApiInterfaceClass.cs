@@ -2894,7 +2894,7 @@ namespace BrineRix
             }
             if ( string.IsNullOrWhiteSpace( _sBranelorApiAddress ) )
             {
-                return -21;
+                return (int) BranelorApiError.NoApiAddressAvailable;
             }
             int nStudio = studioIndex < 0 ? Studio : studioIndex + 1;
             if ( nStudio <= 0 )

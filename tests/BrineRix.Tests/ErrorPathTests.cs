@@ -29,8 +29,8 @@ namespace BrineRix.Tests
                 string json = "";
 
                 Assert.Equal( (int) BranelorApiError.NoApiAddressAvailable, api.GetApiInfo( ref json ) );
-                Assert.Equal( -21, api.BranelorHubStart( 0, (int) MscHubUser.ALL ) );
-                Assert.Contains( messages, m => m.Msg == -21 && m.Message.Contains( "No MSC Api address available" ) );
+                Assert.Equal( (int) BranelorApiError.NoApiAddressAvailable, api.BranelorHubStart( 0, (int) MscHubUser.ALL ) );
+                Assert.Contains( messages, m => m.Msg == (int) BranelorApiError.NoApiAddressAvailable && m.Message.Contains( "No MSC Api address available" ) );
                 Assert.False( api.IsApiAccessEnabled );
             }
         }
